@@ -1659,7 +1659,7 @@ public class Story : MonoBehaviour {
                 {
                   EnemyAttack enemyAttack = enemyAttackList[ i ];
                   Player player = playerList[ enemyAttack.playerIndex ];
-                  player.ActionNum( patternCount );
+                  player.ActionNum( numCount );
                   PlayerObj playerObj = playerObjList[ enemyAttack.playerIndex ];
                   for ( int j = 0; j < numDigit; j++ ) {
                     Transform child = playerObj.numObj.transform.FindChild( "Num" + j + "(Image)" );
