@@ -60,7 +60,6 @@ namespace UnityEngine
 		public bool Equals(Vector3 other) { return this == other; }
 		public override bool Equals(object other) { return other is Vector3 v && this == v; }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	/// <summary>
