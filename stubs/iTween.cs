@@ -112,7 +112,7 @@ public class iTween : MonoBehaviour
 	{
 		string key = isScale ? "scale" : "position";
 		if(args.ContainsKey(key)) return (Vector3)args[key];
-		return new Vector3(Number("x", start.x), Number("y", start.y), Number("z", start.z));
+		return new Vector3(Number("x", start.x), Number("y", start.y), start.z);
 	}
 
 	float Number(string key, float otherwise)
