@@ -98,7 +98,7 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void LaterChaptersPlayTheirOwnMoves()
+	public void LaterChaptersPlayTheirOwnMovesAndGoOnToTheNextRound()
 	{
 		Play.Fresh();
 		Play.ToPlay();
@@ -112,8 +112,13 @@ public class StoryTests
 		Assert.True(coreShown);
 		Assert.False(Play.UI("Character/Enemy/Character(Image)/Core").activeSelf);
 		Assert.Equal(Color.white, Play.Image("Background").color);
+		// No review request after chapter 2: on at once.
+		Play.mm.story.EpiLastNext();
+		Assert.Equal(3, Play.mm.chapter);
+		Assert.Equal(MainManager.Mode.proStory, Play.mm.GetMode());
 
 		bool barrierShown = false;
+		Object.Destroy(Play.mm.story.gameObject);
 		Play.mm.StartStory(MainManager.Mode.epiStory, 3, true);
 		Play.ReadOn(() => {
 			barrierShown |= Play.mm.story.transform.FindChild("UI/Character/Barrier") != null && Play.UI("Character/Barrier").activeSelf;
@@ -121,8 +126,10 @@ public class StoryTests
 		});
 		Assert.True(barrierShown);
 		Assert.False(Play.UI("Character/Barrier").activeSelf);
+		Play.mm.story.EpiLastNext();
 
 		bool meteorShown = false;
+		Object.Destroy(Play.mm.story.gameObject);
 		Play.mm.StartStory(MainManager.Mode.epiStory, 4, true);
 		List<string> pages = Play.ReadOn(() => {
 			meteorShown |= Play.mm.story.transform.FindChild("UI/Character/Meteo") != null && Play.UI("Character/Meteo").activeSelf;
@@ -134,6 +141,14 @@ public class StoryTests
 		Assert.True(Play.UI("Character/Queen").activeSelf);
 		Assert.Contains(pages, page => page.StartsWith("|こうして"));
 		Assert.Equal("完", Play.Text("ShareBack/Continue(Text)"));
+
+		Story epilogue = Play.mm.story;
+		epilogue.EpiLastNext();
+		Assert.True(Play.UI("RequestReview").activeSelf);
+		epilogue.EpiLastNext();
+		Assert.Equal(0, Play.mm.chapter);
+		Assert.Equal(1, Play.mm.round);
+		Assert.Equal(MainManager.Mode.proStory, Play.mm.GetMode());
 	}
 
 	[Fact]
@@ -231,8 +246,7 @@ public class StoryTests
 		Play.Frames(1);
 		List<string>[] prologues = (List<string>[])typeof(Story).GetField("scenarioPrologueList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Play.mm.story);
 		prologues[1].Insert(0, "{nテスト}{m11}{a0[c0;d5,u8]}{d[c0;d7,u16]}続く");
-		string errors = null;
-		errors = Play.Printed(() => Play.UntilWait()).errors;
+		string errors = Play.Printed(() => Play.UntilWait()).errors;
 		Assert.Equal(2, errors.Split("Error!!").Length - 1);
 		Assert.Equal("続く", Play.Text("Scenario(Text)"));
 		Assert.Equal(493 / 500f, Play.Image("Character/HeroA/Bar/On").fillAmount, 3);
