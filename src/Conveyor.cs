@@ -216,7 +216,7 @@ public class Conveyor : MonoBehaviour {
 			}else if(mode == Mode.move){
 				// 動く
 				// 慣性
-				accel += -0.003f;
+				accel += -0.003f * (Time.deltaTime * 60);
 				if(accel < 0) accel = 0;
 				// Per-frame constants are scaled by deltaTime*60, so they behave as tuned at 60
 				// fps.
@@ -712,7 +712,7 @@ public class Conveyor : MonoBehaviour {
 			}
 		}
 
-		sweatActive = false;
+		if(oil_text_time == 0) sweatActive = false;
 
 
 		float tempMeter = (float)dMeter - kingTurnMeter;
