@@ -872,8 +872,8 @@ public class Story : MonoBehaviour {
     // Heroes stand at x 380, 200 apart vertically; attacks walk them to 300 and back.
     playerList[ 0 ].position = new Vector3( 380f, 200 );
     playerList[ 1 ].position = new Vector3( 380f, -200 );
-    playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-    playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+    playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+    playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
     playerList[ 0 ].InitHitpoint( 500 );
     playerList[ 1 ].InitHitpoint( 500 );
 
@@ -1075,7 +1075,7 @@ public class Story : MonoBehaviour {
           if ( player.position.x <= 300 ) {
             player.position.x = 300;
 
-            player.imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+            player.imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
 
             pattern = 1;
             patternCount = 0;
@@ -1125,7 +1125,7 @@ public class Story : MonoBehaviour {
               effCount = -1;
               attCount = 0;
               numCount = 0;
-              player.imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL );
+              player.imageNum = CHAPTER_COMMON_BRAVE_NORMAL;
               enemyObj.dmgObj.SetActive( false );
             }
           }
@@ -1234,7 +1234,7 @@ public class Story : MonoBehaviour {
           if ( player.position.x >= 380 ) {
             player.position.x = 380;
 
-            player.imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+            player.imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
 
             pattern = 3;
             patternCount = 0;
@@ -1282,7 +1282,7 @@ public class Story : MonoBehaviour {
             if ( player.position.x <= 300 ) {
               player.position.x = 300;
               
-              player.imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+              player.imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
 
               pattern = 1;
               patternCount = 0;
@@ -1337,7 +1337,7 @@ public class Story : MonoBehaviour {
               for ( int i = 0; i < playerList.Length; i++ ) {
                 Player player = playerList[ i ];
 
-                player.imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL );
+                player.imageNum = CHAPTER_COMMON_BRAVE_NORMAL;
               }
               enemyObj.dmgObj.SetActive( false );
             }
@@ -1436,7 +1436,7 @@ public class Story : MonoBehaviour {
           if ( player.position.x >= 380 ) {
             player.position.x = 380;
             
-              player.imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+              player.imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
               
               pattern = 3;
               patternCount = 0;
@@ -1873,7 +1873,7 @@ public class Story : MonoBehaviour {
 
                   // Only chapter index 4, the last chapter, gets the closing label; every other
                   // chapter gets the continue label.
-                  if ( token == (4).ToString() ) {
+                  if ( token == "4" ) {
                     shareBack.transform.FindChild( "Continue(Text)" ).GetComponent< Text >().text = "完";
                   }
                   else {
@@ -2231,8 +2231,8 @@ public class Story : MonoBehaviour {
           // Common moves 0, 1 and 5 complete in one frame. Moves 2 and 3 walk both heroes off to x
           // 650 or back in to 380 at 5 px per frame.
           if ( chapterMove == CHAPTER_COMMON_BRAVE_NORMAL ) {
-            playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-            playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+            playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+            playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
 
             SetWindowColor( false );
             
@@ -2266,8 +2266,8 @@ public class Story : MonoBehaviour {
                 playerList[ 0 ].position.x = 650;
                 playerList[ 1 ].position.x = 650;
 
-                playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-                playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+                playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+                playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
 
                 isChapterMove = false;
               }
@@ -2296,8 +2296,8 @@ public class Story : MonoBehaviour {
                 playerList[ 0 ].position.x = 380;
                 playerList[ 1 ].position.x = 380;
                 
-                playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-                playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+                playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+                playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
                 
                 isChapterMove = false;
               }
@@ -2321,8 +2321,8 @@ public class Story : MonoBehaviour {
           }
           else if ( chapterMove == CHAPTER_COMMON_PLAYER_NO_DYING ) {
             if ( chapterMovePattern == 0 ) {
-              playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-              playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+              playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+              playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
               // Clearing isDying is never undone here, so from this move on no hit shows the pinch
               // pose or the crisis window.
               playerList[ 0 ].isDying = false;
@@ -2441,8 +2441,8 @@ public class Story : MonoBehaviour {
             else if ( chapterMove == CHAPTER2_WINDOW_MODORU ) {
               if ( chapterMovePattern == 0 ) {
                 if ( chapterMovePatternCount == 0 ) {
-                  playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-                  playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+                  playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+                  playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
                   SetWindowColor( false );
 
                   background.GetComponent< Image >().color = Color.white;
@@ -2536,8 +2536,8 @@ public class Story : MonoBehaviour {
             }
             else if ( chapterMove == CHAPTER4_WINDOW_MODORU ) {
               if ( chapterMovePattern == 0 ) {
-                playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
-                playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+                playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
+                playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
                 SetWindowColor( false );
 
                 isChapterMove = false;
@@ -2565,7 +2565,7 @@ public class Story : MonoBehaviour {
                 
                 bool flag3 = true;
                 if ( playerList[ 0 ].position.y >= 700 ) {
-                  playerList[ 0 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+                  playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
                 }
                 else {
                 playerList[ 0 ].position += playerList[ 0 ].speed;
@@ -2574,7 +2574,7 @@ public class Story : MonoBehaviour {
                 }
 
                 if ( playerList[ 1 ].position.y >= 550 ) {
-                  playerList[ 1 ].imageNum = (int)( CHAPTER_COMMON_BRAVE_NORMAL ) + EpiloguePlayerWalkNum();
+                  playerList[ 1 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
                 }
                 else {
                 playerList[ 1 ].position += playerList[ 1 ].speed;
