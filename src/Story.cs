@@ -1152,9 +1152,9 @@ public class Story : MonoBehaviour {
           
           if ( numCount >= 0 ) {
 
-            bool flag = true;
+            bool showNum = true;
             if ( playerAttack.attackNum == -1 ) {
-              flag = false;
+              showNum = false;
             }
             
             // Digits are laid out as a zero-padded five-character string. Leading zeros are
@@ -1162,27 +1162,27 @@ public class Story : MonoBehaviour {
             // so delay is 2 and only the last three images are shown. A value of 0 still shows its
             // final digit.
             if ( numCount == 0 ) {
-              if ( flag ) {
-                bool flag2 = false;
+              if ( showNum ) {
+                bool showDigit = false;
                 int delay = 0;
                 int numDigit = 5;
                 for ( int i = 0; i < numDigit; i++ ) {
                   string numStr = playerAttack.attackNum.ToString().PadLeft( numDigit, '0' ).Substring( i, 1 );
 
-                  if ( !flag2 ) {
+                  if ( !showDigit ) {
                     if ( numStr != "0" ) {
-                      flag2 = true;
+                      showDigit = true;
                       delay = i;
                     }
                     else {
                       if ( i == numDigit - 1 ) {
-                        flag2 = true;
+                        showDigit = true;
                         delay = i;
                       }
                     }
                   }
 
-                  enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).gameObject.SetActive( flag2 );
+                  enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).gameObject.SetActive( showDigit );
                   enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).GetComponent< Image >().sprite = rs.numAList[ int.Parse( numStr ) ];
                 }
                 enemyObj.numObj.SetActive( true );
@@ -1199,7 +1199,7 @@ public class Story : MonoBehaviour {
               }
             }
             
-            if ( flag ) {
+            if ( showNum ) {
               int numDigit = 5;
               {
                 enemy.ActionNum( numCount );
@@ -1361,33 +1361,33 @@ public class Story : MonoBehaviour {
           }
           
           if ( numCount >= 0 ) {
-            bool flag = true;
+            bool showNum = true;
             if ( playerAttack.attackNum == -1 ) {
-              flag = false;
+              showNum = false;
             }
 
             if ( numCount == 0 ) {
-              if ( flag ) {
-                bool flag2 = false;
+              if ( showNum ) {
+                bool showDigit = false;
                 int delay = 0;
                 int numDigit = 5;
                 for ( int i = 0; i < numDigit; i++ ) {
                   string numStr = playerAttack.attackNum.ToString().PadLeft( numDigit, '0' ).Substring( i, 1 );
                   
-                  if ( !flag2 ) {
+                  if ( !showDigit ) {
                     if ( numStr != "0" ) {
-                      flag2 = true;
+                      showDigit = true;
                       delay = i;
                     }
                     else {
                       if ( i == numDigit - 1 ) {
-                        flag2 = true;
+                        showDigit = true;
                         delay = i;
                       }
                     }
                   }
 
-                  enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).gameObject.SetActive( flag2 );
+                  enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).gameObject.SetActive( showDigit );
                   enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).GetComponent< Image >().sprite = rs.numAList[ int.Parse( numStr ) ];
                 }
                 enemyObj.numObj.SetActive( true );
@@ -1400,7 +1400,7 @@ public class Story : MonoBehaviour {
               }
             }
             
-            if ( flag ) {
+            if ( showNum ) {
               int numDigit = 5;
               {
                 enemy.ActionNum( numCount );
@@ -1498,26 +1498,26 @@ public class Story : MonoBehaviour {
             
               if ( numCount == 0 ) {
                 
-                bool flag2 = false;
+                bool showDigit = false;
                 int delay = 0;
                 int numDigit = 5;
                 for ( int i = 0; i < numDigit; i++ ) {
                   string numStr = playerAttack.attackNum.ToString().PadLeft( numDigit, '0' ).Substring( i, 1 );
                   
-                  if ( !flag2 ) {
+                  if ( !showDigit ) {
                     if ( numStr != "0" ) {
-                      flag2 = true;
+                      showDigit = true;
                       delay = i;
                     }
                     else {
                       if ( i == numDigit - 1 ) {
-                        flag2 = true;
+                        showDigit = true;
                         delay = i;
                       }
                     }
                   }
                   
-                  enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).gameObject.SetActive( flag2 );
+                  enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).gameObject.SetActive( showDigit );
                   enemyObj.numObj.transform.FindChild( "Num" + i + "(Image)" ).GetComponent< Image >().sprite = rs.numAList[ int.Parse( numStr ) ];
                 }
                 enemyObj.numObj.SetActive( true );
@@ -1576,9 +1576,9 @@ public class Story : MonoBehaviour {
           if ( effCount >= 0 ) {
             // ActionAttackEnemy returns false after its last flash frame. All follow-up counters
             // start together on that frame.
-            bool flag = ActionAttackEnemy( effCount );
+            bool flashing = ActionAttackEnemy( effCount );
 
-            if ( !flag ) {
+            if ( !flashing ) {
               effCount = -1;
               attCount = 0;
               numCount = 0;
@@ -1622,26 +1622,26 @@ public class Story : MonoBehaviour {
                 Player player = playerList[ enemyAttack.playerIndex ];
                 PlayerObj playerObj = playerObjList[ enemyAttack.playerIndex ];
 
-              bool flag2 = false;
+              bool showDigit = false;
               int delay = 0;
                 int numDigit = 5;
               for ( int j = 0; j < numDigit; j++ ) {
                   string numStr = enemyAttack.attackNum.ToString().PadLeft( numDigit, '0' ).Substring( j, 1 );
                 
-                if ( !flag2 ) {
+                if ( !showDigit ) {
                   if ( numStr != "0" ) {
-                    flag2 = true;
+                    showDigit = true;
                     delay = j;
                   }
                   else {
                     if ( j == numDigit - 1 ) {
-                      flag2 = true;
+                      showDigit = true;
                       delay = j;
                     }
                   }
                 }
                 
-                  playerObj.numObj.transform.FindChild( "Num" + j + "(Image)" ).gameObject.SetActive( flag2 );
+                  playerObj.numObj.transform.FindChild( "Num" + j + "(Image)" ).gameObject.SetActive( showDigit );
                   playerObj.numObj.transform.FindChild( "Num" + j + "(Image)" ).GetComponent< Image >().sprite = rs.numAList[ int.Parse( numStr ) ];
                 }
                 playerObj.numObj.SetActive( true );
@@ -2184,19 +2184,19 @@ public class Story : MonoBehaviour {
                 else if ( token == "m" ) {
                   // {m} takes two flag digits: player health bars first, then the enemy bar.
                   // "{m11}" shows all of them and "{m10}" hides the enemy bar.
-                  bool flag = false;
+                  bool visible = false;
 
                   token = scenarioList[ scenarioPage ].Substring( scenarioIndex, 1 );
                   scenarioIndex++;
-                  flag = token == "1";
+                  visible = token == "1";
                   for ( int i = 0; i < playerObjList.Length; i++ ) {
-                    playerObjList[ i ].barObj.SetActive( flag );
+                    playerObjList[ i ].barObj.SetActive( visible );
                   }
                   
                   token = scenarioList[ scenarioPage ].Substring( scenarioIndex, 1 );
                   scenarioIndex++;
-                  flag = token == "1";
-                  enemyObj.barObj.SetActive( flag );
+                  visible = token == "1";
+                  enemyObj.barObj.SetActive( visible );
                 }
                 
                 scenarioIndex++;
@@ -2313,8 +2313,8 @@ public class Story : MonoBehaviour {
 
               // Runs until ActionDefeatEnemy reports the fade has finished, roughly 71 blink
               // frames plus about 100 fade frames.
-              bool flag2 = ActionDefeatEnemy( chapterMovePatternCount );
-              if ( !flag2 ) {
+              bool running = ActionDefeatEnemy( chapterMovePatternCount );
+              if ( !running ) {
                 isChapterMove = false;
               }
             }
@@ -2416,8 +2416,8 @@ public class Story : MonoBehaviour {
             }
             else if ( chapterMove == CHAPTER2_CORE_ARAWARERU ) {
               if ( chapterMovePattern == 0 ) {
-                bool flag2 = ActionCore( chapterMovePatternCount );
-                if ( !flag2 ) {
+                bool running = ActionCore( chapterMovePatternCount );
+                if ( !running ) {
                   isChapterMove = false;
                 }
               }
@@ -2432,8 +2432,8 @@ public class Story : MonoBehaviour {
                   core.SetActive( false );
                 }
                 
-                bool flag2 = ActionExplosion( chapterMovePatternCount );
-                if ( !flag2 ) {
+                bool running = ActionExplosion( chapterMovePatternCount );
+                if ( !running ) {
                   isChapterMove = false;
                 }
               }
@@ -2455,8 +2455,8 @@ public class Story : MonoBehaviour {
           else if ( chapter == 3 ) {
             if ( chapterMove == CHAPTER3_ENEMY_BARRIER ) {
               if ( chapterMovePattern == 0 ) {
-                bool flag2 = ActionBarrier( chapterMovePatternCount );
-                if ( !flag2 ) {
+                bool running = ActionBarrier( chapterMovePatternCount );
+                if ( !running ) {
                   isChapterMove = false;
                 }
               }
@@ -2497,8 +2497,8 @@ public class Story : MonoBehaviour {
               if ( chapterMovePattern == 0 ) {
                 // The sky reddens over about 100 frames (see ActionChangeSkyColor) before the star
                 // sound plays.
-                bool flag2 = ActionChangeSkyColor();
-                if ( ! flag2 ) {
+                bool running = ActionChangeSkyColor();
+                if ( ! running ) {
                   SoundManager.Instance.PlaySE( SoundManager.se.SE_BATTLE_STAR );
                   
                   isChapterMove = false;
@@ -2527,9 +2527,9 @@ public class Story : MonoBehaviour {
             }
             else if ( chapterMove == CHAPTER4_METEO_EXPLOSION ) {
               if ( chapterMovePattern == 0 ) {
-                bool flag2 = ActionExplosion( chapterMovePatternCount );
+                bool running = ActionExplosion( chapterMovePatternCount );
                 ActionShakeGround( chapterMovePatternCount );
-                if ( !flag2 ) {
+                if ( !running ) {
                   isChapterMove = false;
                 }
               }
@@ -2563,14 +2563,14 @@ public class Story : MonoBehaviour {
                   chaCount = 0;
                 }
                 
-                bool flag3 = true;
+                bool arrived = true;
                 if ( playerList[ 0 ].position.y >= 700 ) {
                   playerList[ 0 ].imageNum = CHAPTER_COMMON_BRAVE_NORMAL + EpiloguePlayerWalkNum();
                 }
                 else {
                 playerList[ 0 ].position += playerList[ 0 ].speed;
                   playerList[ 0 ].imageNum = GetWalkNum( chaCount ) + EpiloguePlayerWalkNum();
-                  flag3 = false;
+                  arrived = false;
                 }
 
                 if ( playerList[ 1 ].position.y >= 550 ) {
@@ -2579,17 +2579,17 @@ public class Story : MonoBehaviour {
                 else {
                 playerList[ 1 ].position += playerList[ 1 ].speed;
                   playerList[ 1 ].imageNum = GetWalkNum( chaCount ) + EpiloguePlayerWalkNum();
-                  flag3 = false;
+                  arrived = false;
                 }
                 
                 if ( queen.position.y >= 600 ) {
                 }
                 else {
                 queen.position += queen.speed;
-                  flag3 = false;
+                  arrived = false;
                 }
 
-                if ( flag3 ) {
+                if ( arrived ) {
                   isChapterMove = false;
                 }
               
@@ -2745,8 +2745,8 @@ public class Story : MonoBehaviour {
 
               // 1350 and 1720 are the scroll distances for the two texts. At 2 px per frame the
               // first takes 675 frames and the second 860.
-              bool flag = ActionOutline( chapterMovePatternCount, 1350f );
-                if ( !flag ) {
+              bool running = ActionOutline( chapterMovePatternCount, 1350f );
+                if ( !running ) {
                   isChapterMove = false;
                 }
             }
@@ -2759,15 +2759,15 @@ public class Story : MonoBehaviour {
                 outlineTextChildList[ outlineTextIndex ].GetComponent< Text >().text = scenarioOutlineList[ 1 ];
               }
               
-              bool flag = ActionOutline( chapterMovePatternCount, 1720f );
-              if ( !flag ) {
+              bool running = ActionOutline( chapterMovePatternCount, 1720f );
+              if ( !running ) {
                 isChapterMove = false;
               }
             }
           }
           else if ( chapterMove == OUTLINE_COVER ) {
-            bool flag = ActionOutlineCover( chapterMovePatternCount );
-            if ( ! flag ) {
+            bool running = ActionOutlineCover( chapterMovePatternCount );
+            if ( ! running ) {
               isChapterMove = false;
             }
           }
@@ -3074,9 +3074,9 @@ public class Story : MonoBehaviour {
 
     int interval = 5;
     byte colorMax = 150;
-    bool Odd = Mathf.Floor( cnt / interval ) % 2 == 0;
+    bool rising = Mathf.Floor( cnt / interval ) % 2 == 0;
     
-    if ( Odd ) {
+    if ( rising ) {
       float ratio = ( 1.0f * ( cnt % interval ) ) / interval;
       byte color = (byte)( colorMax * ratio );
       enemyObj.effObj.GetComponent< Image >().color = new Color32( 255, 255, 255, color );
@@ -3104,8 +3104,8 @@ public class Story : MonoBehaviour {
     // Blinks by toggling the object every 10 frames through count 70. That count has an odd tens
     // digit, so the sprite is visible when the alpha fade starts.
     if ( cnt <= 70 ) {
-      bool Odd = Mathf.Floor( cnt / 10 ) % 2 == 1;
-      enemyObj.chaObj.SetActive( Odd );
+      bool visible = Mathf.Floor( cnt / 10 ) % 2 == 1;
+      enemyObj.chaObj.SetActive( visible );
     }
     else {
       float alpha = enemyObj.chaObj.GetComponent< Image >().color.a;
@@ -3209,32 +3209,32 @@ public class Story : MonoBehaviour {
   /// </summary>
   private bool ActionShakeGround( int cnt ) {
     Vector3 pos;
-    bool flag;
+    bool shaking;
     
     if ( cnt > 20 ) {
       pos = Vector3.zero;
-      flag = false;
+      shaking = false;
     }
     else if ( cnt > 15 ) {
       pos = new Vector3( -10f, 10f );
-      flag = true;
+      shaking = true;
     }
     else if ( cnt > 10 ) {
       pos = new Vector3( 10f, -10f );
-      flag = true;
+      shaking = true;
     }
     else if ( cnt > 5 ) {
       pos = new Vector3( -10f, -10f );
-      flag = true;
+      shaking = true;
     }
     else {
       pos = new Vector3( 10f, 10f );
-      flag = true;
+      shaking = true;
     }
     
     background.transform.localPosition = pos;
     character.transform.localPosition = pos;
-    return flag;
+    return shaking;
   }
 
   private bool ActionFrame( int cnt ) {
@@ -3246,32 +3246,32 @@ public class Story : MonoBehaviour {
     }
 
     Vector3 pos;
-    bool flag;
+    bool shaking;
     
     if ( cnt > 20 ) {
       pos = Vector3.zero;
-      flag = false;
+      shaking = false;
     }
     else if ( cnt > 15 ) {
       pos = new Vector3( -10f, 10f );
-      flag = true;
+      shaking = true;
     }
     else if ( cnt > 10 ) {
       pos = new Vector3( 10f, -10f );
-      flag = true;
+      shaking = true;
     }
     else if ( cnt > 5 ) {
       pos = new Vector3( -10f, -10f );
-      flag = true;
+      shaking = true;
     }
     else {
       pos = new Vector3( 10f, 10f );
-      flag = true;
+      shaking = true;
     }
 
     frame.transform.localPosition = initFramePos + pos;
     frameBack.transform.localPosition = initFrameBackPos + pos;
-    return flag;
+    return shaking;
   }
 
   private bool ActionOutline( int cnt, float py = 1720 ) {
@@ -3290,17 +3290,17 @@ public class Story : MonoBehaviour {
         outlineTextChildList[ i ].transform.localPosition += new Vector3( 0, 2f );
       }
 
-      bool flag = false;
+      bool finished = false;
       if ( outlineAllFlag ) {
         outlineAllFlag = false;
-        flag = true;
+        finished = true;
       }
       
       if ( outlineTextChildList[ outlineTextIndex ].transform.localPosition.y >= 0 ) {
-        flag = true;
+        finished = true;
       }
       
-      if ( flag ) {
+      if ( finished ) {
         for ( int i = 0; i < 2; i++ ) {
           int idx = ( outlineTextIndex + i ) % 2;
           // When the scroll ends the current text is set to y 0 and the other 1720 above,
