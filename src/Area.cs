@@ -94,8 +94,8 @@ public class Area : MonoBehaviour
 			if(baggage == null) {
 				list.Append("ee000");
 			} else {
-				int ids = baggage.GetSpecial() == null ? 0 : (int)baggage.GetSpecial()["id"];
-				list.Append(baggage.GetId().ToString("D2") + ids.ToString("D2") + baggage.GetColor());
+				int specialId = baggage.GetSpecial() == null ? 0 : (int)baggage.GetSpecial()["id"];
+				list.Append(baggage.GetId().ToString("D2") + specialId.ToString("D2") + baggage.GetColor());
 			}
 		}
 		PlayerPrefs.SetString("dropList", list.ToString());

@@ -172,15 +172,15 @@ public class Conveyor : MonoBehaviour {
 				// Saved basket is 5 characters per slot: 2-digit id, 2-digit sub id, 1-digit
 				// color; "ee000" marks an empty slot. The string must cover every slot or
 				// Substring throws.
-				string dropList5 = list.Substring(i*5, 5);
-				if(dropList5 != "e" + "e" + "0" + "0" + "0"){
-					int id = int.Parse(dropList5.Substring(0, 2));
-					int ids = int.Parse(dropList5.Substring(2, 2));
-					int color = int.Parse(dropList5.Substring(4, 1));
-					if(id == 30){
-						area.itemStageInList[ids] = true;
+				string slot = list.Substring(i*5, 5);
+				if(slot != "ee000"){
+					int id = int.Parse(slot.Substring(0, 2));
+					int specialId = int.Parse(slot.Substring(2, 2));
+					int color = int.Parse(slot.Substring(4, 1));
+					if(id == Baggage.ID_TREASURE){
+						area.itemStageInList[specialId] = true;
 					}
-					Baggage baggage = MoveBaggage(id, color, ids);
+					Baggage baggage = MoveBaggage(id, color, specialId);
 					RemoveBaggageAddDropBaggageInit(baggage, i);
 				}
 			}
@@ -541,7 +541,7 @@ public class Conveyor : MonoBehaviour {
 			baggageList.Add(baggageObj);
 		}
 	}
-	public Baggage MoveBaggage(int id, int color, int ids = -1){
+	public Baggage MoveBaggage(int id, int color, int specialId = -1){
 		// 空いてるお菓子を探す
 		Baggage baggage = null;
 		for(int i=0; i<baggageList.Count; i++){
@@ -557,14 +557,13 @@ public class Conveyor : MonoBehaviour {
 		baggage.transform.SetParent(transform);
 		baggage.gameObject.SetActive(true);
 		baggage.Set(id, color);
-		if(id == 30){
-			baggage.SetSpecial(ids);
+		if(id == Baggage.ID_TREASURE){
+			baggage.SetSpecial(specialId);
 		}else{
 			baggage.ResetSpecial();
 		}
 		baggage.transform.localPosition = new Vector3(0,1000);
-		double aMeterzure = dMeter + 0.09f;
-		baggage.SetDistance((float)aMeterzure);
+		baggage.SetDistance((float)(dMeter + 0.09f));
 		baggage.SetRandomPosX((Random.Range(0,20) - 10) * 0.1f);
 		baggage.mainSprite.enabled = true;
 		baggage.mainSprite.color = new Color(1,1,1,1);
