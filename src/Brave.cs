@@ -90,13 +90,13 @@ public class Brave : MonoBehaviour
 			if(change) {			
 				if(type == Type.heroA) {
 					// Fever uses sprites 6 and 7, normal uses 4 and 5.
-					if(id == 1) {
+					if(id == FEVER) {
 						braveImage.sprite = rs.heroAList[shakeNum + 6];
 					} else {
 						braveImage.sprite = rs.heroAList[shakeNum + 4];
 					}
 				} else if(type == Type.heroB) {
-					if(id == 1) {
+					if(id == FEVER) {
 						braveImage.sprite = rs.heroBList[shakeNum + 6];
 					} else {
 						braveImage.sprite = rs.heroBList[shakeNum + 4];

@@ -79,9 +79,9 @@ public class Car : MonoBehaviour
 	float GetMonsterScale(int id)
 	{
 		switch(id) {
-		case 14: return 0.9f;
-		case 15:	return 0.8f;
-		case 16: return 0.9f;
+		case Baggage.ID_MONSTER_14: return 0.9f;
+		case Baggage.ID_MONSTER_15:	return 0.8f;
+		case Baggage.ID_MONSTER_16: return 0.9f;
 		default: return 1.0f;
 		}
 	}
