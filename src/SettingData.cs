@@ -7,10 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class SettingData{
     /// <summary>
-    /// Changing these three constants also changes chapter 0's "flicker" and chapter 4's
-    /// "interval", which reuse them. They are also the float keys of chapterFeverSpeedList, so
-    /// lookups there must pass these exact constants: a literal that rounds differently will not
-    /// match a key.
+    /// These are the float keys of chapterFeverSpeedList, so lookups there must pass these exact
+    /// constants: a literal that rounds differently will not match a key.
     /// </summary>
     public const float FEVER_SPEED_HIGH = 0.9f;
     public const float FEVER_SPEED_MIDDLE = 0.75f;
@@ -130,7 +128,7 @@ public class SettingData{
             new Hashtable{
                 {"goalMeter", 5},//ゴールに指定したメーターの数
                 {"interval", 0.1f},//コンボ継続中の次の発生の時間
-                {"flicker", FEVER_SPEED_LOW},//フリキカウント毎の進行フレーバー
+                {"flicker", 0.5f},//フリキカウント毎の進行フレーバー
                 {"specialPer",2},//フリキフレバー時のメーター溜まる倍率
             }
         },{
@@ -161,7 +159,7 @@ public class SettingData{
             4,
             new Hashtable{
                 {"goalMeter", 4500},//ゴールに指定したメーターの数
-                {"interval", FEVER_SPEED_MIDDLE},//コンボ継続中の次の発生の時間
+                {"interval", 0.75f},//コンボ継続中の次の発生の時間
                 {"flicker", 0.02f},//フリキカウント毎の進行フレーバー
                 {"specialPer",1},//フリキフレバー時のメーター溜まる倍率
             }
