@@ -1097,7 +1097,6 @@ public class Story : MonoBehaviour {
           if ( effCount >= 0 ) {
 
             Player player = playerList[ playerAttack.playerIndex ];
-            PlayerObj playerObj = playerObjList[ playerAttack.playerIndex ];
 
             // Slash timing uses EFF_INTERVAL (10 frames). Frames 0–9 prepare the slash image
             // hidden, frames 10–19 show it and trigger the sound once, and at frame 20 damage and
@@ -1307,7 +1306,6 @@ public class Story : MonoBehaviour {
 
             for ( int i = 0; i < playerList.Length; i++ ) {
               Player player = playerList[ i ];
-              PlayerObj playerObj = playerObjList[ i ];
 
               int cnt = effCount / EFF_INTERVAL;
               player.imageNum = 2 + cnt;
